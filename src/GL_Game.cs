@@ -54,6 +54,7 @@ public class GL_Game : Mono_Singleton_DontDestroyOnLoad<GL_Game>
         #endregion
 
         GL_AudioPlayback._instance.Init();
+        AudioSettingsInit();
         PlayAudio(EAudioType.BGM);
 
         GL_SceneData._instance.Init();
