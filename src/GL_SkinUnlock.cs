@@ -38,5 +38,6 @@ public class GL_SkinUnlock : Mono_Singleton_DontDestroyOnLoad<GL_SkinUnlock>
     {
         _wearIndex = index;
         GL_Character._instance.RefreshSkin(_skinList[index]);
+        Debug.Log("Skin " + index + " worn");
     }
 }

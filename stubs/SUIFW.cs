@@ -28,7 +28,17 @@ namespace SUIFW
 
     public class LanguageMgr : Singleton<LanguageMgr>
     {
-        public Language Language;
+        private Language _language;
+
+        public Language Language
+        {
+            get { return _language; }
+            set
+            {
+                _language = value;
+                Debug.Log("Language set: " + value);
+            }
+        }
 
         public static LanguageMgr GetInstance() => _instance;
     }
