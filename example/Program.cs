@@ -89,7 +89,7 @@ static void PrintStatus()
 {
     GL_Game game = GL_Game._instance;
     GL_CoreData data = GL_CoreData._instance;
-    string level = game.GameMode == EGameMode.EndLess ? "random"
-        : (game.GameMode == EGameMode.Challenge ? data._archivedData._levelNumberHard : data._archivedData._levelNumber).ToString();
+    // Endless draws a new random level on every call, so it is not asked.
+    string level = game.GameMode == EGameMode.EndLess ? "random" : data.GetLevelNum().ToString();
     Console.WriteLine($"[{Time.time:F2}s] state {game.GameState}, mode {game.GameMode}, level {level}, ball {GL_Character._instance.transform.position}, progress {GL_Character._instance._levelPer:F2}, best {data.GetBest():F2}");
 }
