@@ -264,9 +264,9 @@ public class GL_Character : Mono_Singleton_DontDestroyOnLoad<GL_Character>
                     _trailingEffect.SetActive(false);
 
                     GL_Game._instance.PlayAudio(EAudioType.Failure);
-                    // The best is stored on every death; endless keeps only a larger whole-metre
-                    // value, while other modes overwrite.
-                    GL_CoreData._instance.SetBest(transform.position.z);
+                    // The best is offered on every death: the level progress, or in endless the
+                    // metres run; only a larger value is kept.
+                    GL_CoreData._instance.SetBest(GL_Game._instance.GameMode == EGameMode.EndLess ? transform.position.z : _levelPer);
                     GL_CoreData._instance.SaveData();
                     Time.timeScale = 0.5f;
                     break;

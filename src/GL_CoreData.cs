@@ -147,11 +147,17 @@ public class GL_CoreData : Singleton<GL_CoreData>
     {
         if (GL_Game._instance.GameMode == EGameMode.Normal)
         {
-            _archivedData._bestPer = value;
+            if (value > _archivedData._bestPer)
+            {
+                _archivedData._bestPer = value;
+            }
         }
         else if (GL_Game._instance.GameMode == EGameMode.Challenge)
         {
-            _archivedData._bestPerHard = value;
+            if (value > _archivedData._bestPerHard)
+            {
+                _archivedData._bestPerHard = value;
+            }
         }
         else if (GL_Game._instance.GameMode == EGameMode.EndLess)
         {

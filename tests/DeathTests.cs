@@ -37,8 +37,12 @@ public class DeathTests
         Assert.Null(Ball.gameObject.GetComponentInChildren<GL_CharacterModel>());
         Assert.True(Ball._debris.gameObject.activeSelf);
         Assert.Equal(0.5f, Time.timeScale);
+        float best = Ball._levelPer;
         Boot(newSave: false);
-        Assert.True(Data.GetBest() > 0);
+        Assert.Equal(best, Data.GetBest());
+        StartPlay();
+        Ball.Collider_Dead();
+        Assert.Equal(best, Data.GetBest());
     }
 
     [Fact]

@@ -21,7 +21,7 @@ public class ModeTests
         StartPlay();
         Player.Run(1);
         Ball.Collider_Dead();
-        Assert.Equal(Ball.transform.position.z, Data._archivedData._bestPerHard);
+        Assert.Equal(Ball._levelPer, Data._archivedData._bestPerHard);
         Assert.Equal(0, Data._archivedData._bestPer);
     }
 
