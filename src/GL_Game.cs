@@ -130,11 +130,12 @@ public class GL_Game : Mono_Singleton_DontDestroyOnLoad<GL_Game>
 
     public void CB_PassLevel()
     {
+        // The ball is reset before GameMain, as after a load.
+        GL_Character._instance.SetCharacterState(ECharacterState.Spawn);
         GameState = EGameState.GameMain;
 
         GL_SkinUnlock._instance.CheckSkin();
         GL_AD_Logic._instance.CheckNumber(true);
-        GL_Character._instance.SetCharacterState(ECharacterState.Spawn);
         GL_Camera._instance.RefreshSpawnPoint();
 
         GL_Camera._instance.TriggerCameraTransition();

@@ -47,6 +47,8 @@ public class PlayTests
     {
         Boot();
         Data._archivedData._bestPer = 50;
+        bool atSpawn = false;
+        GL_GameEvent._instance.RegisterEvent(EEventID.GameState, p => atSpawn = Ball.isSpawnPos());
         StartPlay();
         while (Game.GameState == EGameState.Playing && Time.time < 40)
         {
@@ -64,7 +66,7 @@ public class PlayTests
         Assert.Equal(EGameState.GameMain, Game.GameState);
         Assert.Equal(1, Count("GameMode_Normal: Succeed"));
         Assert.Equal(0, Data._archivedData._bestPer);
-        Assert.True(Ball.isSpawnPos());
+        Assert.True(atSpawn);
         Assert.Equal(GL_Camera._instance._spawnPoint, GL_Camera._instance.transform.position);
         Boot(newSave: false);
         Assert.Equal(2, Data.GetLevelNum());
