@@ -220,8 +220,15 @@ public class GL_CoreData : Singleton<GL_CoreData>
 
     public void PassLevel()
     {
-        // Only the normal mode's progress is cleared on a pass, before the level number moves on.
-        _archivedData._bestPer = 0f;
+        // The passing mode's progress is cleared, before the level number moves on.
+        if (GL_Game._instance.GameMode == EGameMode.Challenge)
+        {
+            _archivedData._bestPerHard = 0f;
+        }
+        else
+        {
+            _archivedData._bestPer = 0f;
+        }
         AddLevelNum();
         SaveData();
     }
