@@ -233,7 +233,11 @@ public class GL_Game : Mono_Singleton_DontDestroyOnLoad<GL_Game>
         }
         else
         {
-            GameState = _tempState;
+            // Resuming goes back to the kept state without running its setup again; the music
+            // comes back where that state plays it.
+            _gameState = _tempState;
+            GL_CoreData._instance._curGameData.SetPlayBGM(_gameState == EGameState.GameMain || _gameState == EGameState.Playing);
+            GL_GameEvent._instance.SendEvent(EEventID.GameState, new EventParam<EGameState>(_gameState), false);
         }
     }
     #region 关卡加载完成
