@@ -86,8 +86,8 @@ public class GL_Game : Mono_Singleton_DontDestroyOnLoad<GL_Game>
         else if (GameState == EGameState.GameRevive)
         {
             GL_Camera._instance.DoUpdate(dt / 4f);
-            // Time counts at double speed; the revive window ends after 5 real seconds and reloads
-            // the level.
+            // Time counts at double speed against the death's slow motion (timeScale 0.5), so the
+            // revive window ends after 10 real seconds and reloads the level.
             _timer += dt * 2f;
             if (_timer > 10.0f)
             {
@@ -195,7 +195,8 @@ public class GL_Game : Mono_Singleton_DontDestroyOnLoad<GL_Game>
     }
 
     /// <summary>
-    /// Follows the double-speed timer, so it counts down from 10 in 5 real seconds.
+    /// Follows the double-speed timer, so under the death's slow motion it counts down from 10 in
+    /// 10 real seconds.
     /// </summary>
     public float ResurrectionCountdown { get { return 10 - _timer; } }
 
