@@ -14,7 +14,7 @@ public class BootTests
         Assert.Equal(1, Data.GetLevelNum());
         Assert.True(Ball.isSpawnPos());
         Assert.Equal(GL_Camera._instance._spawnPoint, GL_Camera._instance.transform.position);
-        Assert.Equal("Skin0(Clone)", Ball.gameObject.GetComponentInChildren<GL_CharacterModel>().gameObject.name);
+        Assert.Equal("Skin0(Clone)", Worn);
         Assert.True(File.Exists(Path.Combine(Folder, "CharacterData")));
 
         Boot(newSave: false);

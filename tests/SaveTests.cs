@@ -4,8 +4,6 @@ using static Scene;
 
 public class SaveTests
 {
-    private static string Worn => Ball.gameObject.GetComponentInChildren<GL_CharacterModel>().gameObject.name;
-
     [Fact]
     public void LevelsBestsAndGamesOutliveARestartAndClearingResetsThem()
     {

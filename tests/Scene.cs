@@ -67,4 +67,6 @@ public static class Scene
     public static GL_Game Game => GL_Game._instance;
     public static GL_Character Ball => GL_Character._instance;
     public static GL_CoreData Data => GL_CoreData._instance;
+    // The name of the skin model the ball wears.
+    public static string Worn => Ball.gameObject.GetComponentInChildren<GL_CharacterModel>().gameObject.name;
 }
