@@ -12,13 +12,6 @@ public class DeathTests
         Player.Run(1.2f);
     }
 
-    private static void AcceptRevive()
-    {
-        GL_AD_Logic._instance.PlayAD("Revive");
-        UI_Diplomats._instance.GetUIManager().CloseUIForms("Revive");
-        Game.CharacterReviveSucceed();
-    }
-
     private static bool MusicStopped => Log.ToString().LastIndexOf("Music stops") > Log.ToString().LastIndexOf("Music starts");
 
     [Fact]

@@ -42,8 +42,7 @@ public class ModeTests
         Ball.Collider_Dead();
         Assert.Equal((int)z, Data.GetBest());
         Player.Run(1.2f);
-        GL_AD_Logic._instance.PlayAD("Revive");
-        Game.CharacterReviveSucceed();
+        AcceptRevive();
         Assert.NotNull(GameObject.Find("Endless"));
         StartPlay();
         Ball.Collider_Dead();

@@ -59,6 +59,16 @@ public static class Scene
         Release();
     }
 
+    /// <summary>
+    /// The Revive form's button: the ad plays, the form closes and the ball revives.
+    /// </summary>
+    public static void AcceptRevive()
+    {
+        GL_AD_Logic._instance.PlayAD("Revive");
+        UI_Diplomats._instance.GetUIManager().CloseUIForms("Revive");
+        Game.CharacterReviveSucceed();
+    }
+
     public static int Count(string text)
     {
         return Log.ToString().Split(text).Length - 1;
