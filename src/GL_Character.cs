@@ -46,7 +46,6 @@ public class GL_Character : Mono_Singleton_DontDestroyOnLoad<GL_Character>
     /// <param name="dt"></param>
     public void DoFixedUpdate(float dt)
     {
-        float returnAngle = Vector3.Angle(Vector3.one, Vector3.zero);
         if (_characterState == ECharacterState.Playing)
         {
             if (GL_Game._instance.GameMode != EGameMode.EndLess)
@@ -82,7 +81,6 @@ public class GL_Character : Mono_Singleton_DontDestroyOnLoad<GL_Character>
                 // While dragging, the ball is placed by position, not physics, so the real body's
                 // velocity is zeroed each step.
                 _rigidbody.velocity = Vector3.zero;
-                Vector3 startPos = transform.position;
                 Vector3 senseta = GL_Input._instance._inputInfo._mouseMove;
                 // Drag is scaled to world units, shaped by the force curve, then added to the
                 // follow point along with the camera's forward drift.

@@ -20,7 +20,6 @@ namespace UnityEngine
         }
 
         public static Vector3 zero => new Vector3(0, 0, 0);
-        public static Vector3 one => new Vector3(1, 1, 1);
         public static Vector3 forward => new Vector3(0, 0, 1);
         public float sqrMagnitude => x * x + y * y + z * z;
         public float magnitude => (float)Math.Sqrt(sqrMagnitude);
@@ -34,17 +33,6 @@ namespace UnityEngine
         // As in Unity, vectors closer than 1e-5 are equal.
         public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 1e-10f;
         public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
-
-        public static float Angle(Vector3 from, Vector3 to)
-        {
-            float denominator = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-            if (denominator < 1e-15f)
-            {
-                return 0;
-            }
-            float dot = (from.x * to.x + from.y * to.y + from.z * to.z) / denominator;
-            return (float)(Math.Acos(Mathf.Clamp(dot, -1, 1)) * 180 / Math.PI);
-        }
 
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp(t, 0, 1);
 
