@@ -150,7 +150,7 @@ public class GL_Character : Mono_Singleton_DontDestroyOnLoad<GL_Character>
     /// Spins the ball from real physics velocity during the pass sequence, when drag no longer
     /// drives it.
     /// </summary>
-    public void DoFixedUpodatePass(float dt)
+    public void DoFixedUpdatePass(float dt)
     {
         Vector3 muler = Vector3.zero;
         muler.x = _rigidbody.velocity.z;
@@ -190,7 +190,7 @@ public class GL_Character : Mono_Singleton_DontDestroyOnLoad<GL_Character>
     /// dis is the distance from the spawn point; any value that would put the ball behind z = 0 is
     /// clamped to 0.
     /// </summary>
-    public void CharacgerReviveSucceed(float dis)
+    public void CharacterReviveSucceed(float dis)
     {
         Vector3 asd = _spawnPoint + Vector3.forward * dis;
         if (asd.z < 0.0f)

@@ -114,7 +114,7 @@ public class GL_Game : Mono_Singleton_DontDestroyOnLoad<GL_Game>
         }
         else if (GameState == EGameState.PassLevel)
         {
-            GL_Character._instance.DoFixedUpodatePass(dt);
+            GL_Character._instance.DoFixedUpdatePass(dt);
         }
     }
 
@@ -161,7 +161,7 @@ public class GL_Game : Mono_Singleton_DontDestroyOnLoad<GL_Game>
         dis = dis - 3f;
         GL_Camera._instance.transform.position = GL_Camera._instance._spawnPoint;
         GL_Camera._instance.transform.position = GL_Camera._instance.transform.position + (Vector3.forward * dis);
-        GL_Character._instance.CharacgerReviveSucceed(dis);
+        GL_Character._instance.CharacterReviveSucceed(dis);
         GameState = EGameState.GameMain;
         GL_Camera._instance.ReviveSucceed();
     }
