@@ -12,7 +12,7 @@ public class GL_CoreData : Singleton<GL_CoreData>
     public float _totalGameTime;
     public float _adTimer;
     public int _endLinePositionZ;
-    private GL_FileReadWirte _fileReadWirte_Character;
+    private GL_FileReadWrite _fileReadWrite_Character;
 
     private ELanguage _language;
 
@@ -254,10 +254,10 @@ public class GL_CoreData : Singleton<GL_CoreData>
     /// </summary>
     private void LoadArchivedData()
     {
-        _fileReadWirte_Character = new GL_FileReadWirte();
-        _fileReadWirte_Character.Init("CharacterData");
+        _fileReadWrite_Character = new GL_FileReadWrite();
+        _fileReadWrite_Character.Init("CharacterData");
         // No saved file means a first game, and the defaults from the new object stay in use.
-        ArchivedData_Character data = (ArchivedData_Character)_fileReadWirte_Character.Read();
+        ArchivedData_Character data = (ArchivedData_Character)_fileReadWrite_Character.Read();
         if (data != null)
         {
             _archivedData = data;
@@ -282,7 +282,7 @@ public class GL_CoreData : Singleton<GL_CoreData>
     /// </summary>
     public void SaveData()
     {
-        _fileReadWirte_Character.Wirte(_archivedData);
+        _fileReadWrite_Character.Write(_archivedData);
     }
 
     public bool IsShow_GameSettlementDouble()

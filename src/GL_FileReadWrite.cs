@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// 存档读写
 /// </summary>
-public class GL_FileReadWirte
+public class GL_FileReadWrite
 {
     private string _path;
 
@@ -14,7 +14,7 @@ public class GL_FileReadWirte
         _path = Path.Combine(Application.persistentDataPath, name);
     }
 
-    public void Wirte(object obj)
+    public void Write(object obj)
     {
         using (FileStream stream = File.Create(_path))
         {
