@@ -81,22 +81,17 @@ public class GL_Character : Mono_Singleton_DontDestroyOnLoad<GL_Character>
                 // While dragging, the ball is placed by position, not physics, so the real body's
                 // velocity is zeroed each step.
                 _rigidbody.velocity = Vector3.zero;
-                Vector3 senseta = GL_Input._instance._inputInfo._mouseMove;
                 // Drag is scaled to world units, shaped by the force curve, then added to the
                 // follow point along with the camera's forward drift.
-                Vector3 mouseSpeed = CalculateMouseClickMove(senseta);
-                float mag1 = mouseSpeed.magnitude;
-                float mag2 = _forceCurve.Evaluate(mag1);
-                mouseSpeed = mouseSpeed.normalized * mag2;
+                Vector3 mouseSpeed = CalculateMouseClickMove(GL_Input._instance._inputInfo._mouseMove);
+                mouseSpeed = mouseSpeed.normalized * _forceCurve.Evaluate(mouseSpeed.magnitude);
                 _followObject.position = _followObject.position + mouseSpeed
                     + (Vector3.forward * GL_Camera._instance._speed * dt);
-                Vector3 mouseSpeed2 = _followObject.position - transform.position;
-                float mag3 = mouseSpeed2.magnitude;
-                float mag4 = _speedCurve.Evaluate(mag3);
-                mouseSpeed2 = mouseSpeed2.normalized * mag4;
+                Vector3 followSpeed = _followObject.position - transform.position;
+                followSpeed = followSpeed.normalized * _speedCurve.Evaluate(followSpeed.magnitude);
                 // The speed-capped gap to the follow point is kept on the separate body; on
                 // release it becomes the velocity the ball keeps.
-                _falseBody.velocity = mouseSpeed2 * 9f;
+                _falseBody.velocity = followSpeed * 9f;
                 transform.position = GL_Tools.SmoothApproach(transform.position,
                     _followObject.position, 18f, dt);
 
@@ -114,20 +109,20 @@ public class GL_Character : Mono_Singleton_DontDestroyOnLoad<GL_Character>
                 _followObject.position = transform.position;
             }
 
-            Vector3 asd = transform.position +( GL_Camera._instance._speed * dt * Vector3.forward);
+            Vector3 nextPos = transform.position + (GL_Camera._instance._speed * dt * Vector3.forward);
             // Keep the ball within 3.3 of the centre line and 0.4 inside the camera's back and
             // front walls, so it cannot leave the view.
-            asd.x = Mathf.Clamp(asd.x,-3.3f, 3.3f);
-            asd.z = Mathf.Clamp(asd.z, GL_Camera._instance.BackWallZ + 0.4f, GL_Camera._instance.FrontWallZ-0.4f);
-            transform.position = asd;
+            nextPos.x = Mathf.Clamp(nextPos.x, -3.3f, 3.3f);
+            nextPos.z = Mathf.Clamp(nextPos.z, GL_Camera._instance.BackWallZ + 0.4f, GL_Camera._instance.FrontWallZ - 0.4f);
+            transform.position = nextPos;
 
-            Vector3 muler = _falseBody.velocity + (Vector3.forward * GL_Camera._instance._speed);
-            Vector3 muler2 = Vector3.zero;
+            Vector3 rollVelocity = _falseBody.velocity + (Vector3.forward * GL_Camera._instance._speed);
+            Vector3 rollAngles = Vector3.zero;
             // Rolling axes are swapped: forward speed turns the ball about x, sideways speed about
             // y, at 120 degrees per unit per second.
-            muler2.x = muler.z;
-            muler2.y = muler.x;
-            transform.Rotate(muler2 * dt * 120f, Space.World);
+            rollAngles.x = rollVelocity.z;
+            rollAngles.y = rollVelocity.x;
+            transform.Rotate(rollAngles * dt * 120f, Space.World);
 
         }
         else if (_characterState == ECharacterState.Dead)
@@ -152,10 +147,10 @@ public class GL_Character : Mono_Singleton_DontDestroyOnLoad<GL_Character>
     /// </summary>
     public void DoFixedUpdatePass(float dt)
     {
-        Vector3 muler = Vector3.zero;
-        muler.x = _rigidbody.velocity.z;
-        muler.y = _rigidbody.velocity.x;
-        transform.Rotate(muler * dt * 120f, Space.World);
+        Vector3 rollAngles = Vector3.zero;
+        rollAngles.x = _rigidbody.velocity.z;
+        rollAngles.y = _rigidbody.velocity.x;
+        transform.Rotate(rollAngles * dt * 120f, Space.World);
     }
 
     /// <summary>
@@ -192,12 +187,12 @@ public class GL_Character : Mono_Singleton_DontDestroyOnLoad<GL_Character>
     /// </summary>
     public void CharacterReviveSucceed(float dis)
     {
-        Vector3 asd = _spawnPoint + Vector3.forward * dis;
-        if (asd.z < 0.0f)
+        Vector3 revivePos = _spawnPoint + Vector3.forward * dis;
+        if (revivePos.z < 0.0f)
         {
-            asd.z = 0.0f;
+            revivePos.z = 0.0f;
         }
-        transform.position = asd;
+        transform.position = revivePos;
         _followObject.position = transform.position;
         _rigidbody.velocity = Vector3.zero;
         _levelPer = 0;
