@@ -70,10 +70,9 @@ public class GL_Game : Mono_Singleton_DontDestroyOnLoad<GL_Game>
         GL_Input._instance.DoUpdate();
         if (GameState == EGameState.GameMain)
         {
-            float asd = GL_Input._instance._inputInfo._mouseMove.sqrMagnitude;
             // The game starts once a drag moves more than 0.3 (0.09 squared) in one frame, so a
             // tap alone does not start play.
-            if (asd > 0.09f)
+            if (GL_Input._instance._inputInfo._mouseMove.sqrMagnitude > 0.09f)
             {
                 GameState = EGameState.Playing;
             }
@@ -308,16 +307,16 @@ public class GL_Game : Mono_Singleton_DontDestroyOnLoad<GL_Game>
     public void GameModeAnalytics(string str)
     {
         EAnalyticsType type = EAnalyticsType.GameMode_Normal;
-        EAnalyticsType type2 = EAnalyticsType.GameMode_Normal_Time;
+        EAnalyticsType timeType = EAnalyticsType.GameMode_Normal_Time;
         if (GameMode == EGameMode.Challenge)
         {
             type = EAnalyticsType.GameMode_Challenge;
-            type2 = EAnalyticsType.GameMode_Challenge_Time;
+            timeType = EAnalyticsType.GameMode_Challenge_Time;
         }
         else if (GameMode == EGameMode.EndLess)
         {
             type = EAnalyticsType.GameMode_Endless;
-            type2 = EAnalyticsType.GameMode_Endless_Time;
+            timeType = EAnalyticsType.GameMode_Endless_Time;
         }
         GL_Analytics_Logic._instance.SendLogEvent(type, str);
 
@@ -326,7 +325,7 @@ public class GL_Game : Mono_Singleton_DontDestroyOnLoad<GL_Game>
             // Play time is rounded to the nearest 10 seconds: 34 s sends 30, 35 s sends 40.
             float sec = GL_CoreData._instance._theGameTime / 10.0f;
             sec = Mathf.Round(sec) * 10.0f;
-            GL_Analytics_Logic._instance.SendLogEvent(type2, (int)sec);
+            GL_Analytics_Logic._instance.SendLogEvent(timeType, (int)sec);
         }
 
     }
