@@ -77,7 +77,7 @@ public class GL_Game : Mono_Singleton_DontDestroyOnLoad<GL_Game>
                 GameState = EGameState.Playing;
             }
         }
-            else if (GameState == EGameState.PassLevel)
+        else if (GameState == EGameState.PassLevel)
         {
             GL_Character._instance.PassUpdate(dt);
             GL_Camera._instance.DoUpdate(dt / 2f);
