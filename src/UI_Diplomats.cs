@@ -7,7 +7,6 @@ public class UI_Diplomats : Singleton<UI_Diplomats>
 {
     public void Init()
     {
-        GetUIManager();
         GL_GameEvent._instance.RegisterEvent(EEventID.GameState, OnGameState);
     }
 
